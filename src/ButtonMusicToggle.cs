@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonMusicToggle : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+        // isOn is set before the listener is added, so the initial sync does not call SetEnabled.
+        _toggle = gameObject.GetComponent<Toggle>();
+        _toggle.isOn = Music.instance.IsEnabled();
+        _toggle.onValueChanged.AddListener(OnValueChanged);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void OnValueChanged(bool value)
+    {
+        Music.instance.SetEnabled(_toggle.isOn, true);
+    }
+
+    void OnDestroy()
+    {
+        // Unhooks so the Toggle does not call back into a destroyed component.
+        _toggle.onValueChanged.RemoveListener(OnValueChanged);
+    }
+
+    private Toggle _toggle;
+}
