@@ -93,7 +93,7 @@ public class Clock : MonoBehaviour
         timeTexts[2].color = color;
     }
 
-    public void AddTime(int time, bool showEffect)
+    public void AddTime(int time, bool showEffect = true)
     {
         _remainingCDTime += time;
         UpdateTimeTexts(SplitSecond(_remainingCDTime));
@@ -103,7 +103,7 @@ public class Clock : MonoBehaviour
         }
     }
 
-    public void ReduceTime(int time, bool showEffect)
+    public void ReduceTime(int time, bool showEffect = true)
     {
         _remainingCDTime -= time;
         // Every call that reaches or passes zero sends OnTimeUp, and the count stays clamped at 0.
@@ -173,7 +173,8 @@ public class Clock : MonoBehaviour
 
     public void StartCountdown()
     {
-        cdUpdateActive = true;
+        // A clock at zero has timed out and does not count down again.
+        cdUpdateActive = _remainingCDTime > 0;
     }
 
     public void PauseCountdown()

@@ -454,6 +454,8 @@ public class GameController : BaseController
     }
 
     public void OnRestartLevel() {
+        // A restart starts the level afresh, so the memo recorded on pause is dropped.
+        ClearLevelMemo();
         Util.ChangeScene(GameScene.GameScene);
     }
 
