@@ -122,14 +122,14 @@ namespace Player
             return can;
         }
 
-        // Prefabs is internal to the game's assembly: added and wired by reflection.
+        // Prefabs is internal to the game's assembly, which lets the start see it.
         private static void AddPrefabs(GameObject go)
         {
-            Component prefabs = go.AddComponent(typeof(GameController).Assembly.GetType("Prefabs", true));
+            Prefabs prefabs = go.AddComponent<Prefabs>();
             using (Engine.BuildPrefab())
             {
                 RubbishItem rubbishItem = Ui.Image("RubbishItem", null, "item", 0, 0, 110, 110).gameObject.AddComponent<RubbishItem>();
-                Scenes.SetField(prefabs, "rubbishItem", rubbishItem);
+                prefabs.rubbishItem = rubbishItem;
 
                 Image hintBack = Ui.Image("QuestHint", null, "hint", 0, 0, 600, 160, false);
                 QuestHint questHint = hintBack.gameObject.AddComponent<QuestHint>();
@@ -137,35 +137,35 @@ namespace Player
                 DOTweenAnimation anim = hintBack.gameObject.AddComponent<DOTweenAnimation>();
                 anim.duration = 0.5f;
                 anim.onComplete.AddPersistentListener(questHint, "OnTweenComplete");
-                Scenes.SetField(prefabs, "questHint", questHint);
+                prefabs.questHint = questHint;
 
-                Scenes.SetField(prefabs, "flyEffect", Ui.Image("FlyEffect", null, "gold", 0, 0, 60, 60, false).gameObject.AddComponent<FlyEffect>());
-                Scenes.SetField(prefabs, "floatingText", Floating("FloatingText", 200));
-                Scenes.SetField(prefabs, "sortDescText", Floating("SortDescText", 500));
+                prefabs.flyEffect = Ui.Image("FlyEffect", null, "gold", 0, 0, 60, 60, false).gameObject.AddComponent<FlyEffect>();
+                prefabs.floatingText = Floating("FloatingText", 200);
+                prefabs.sortDescText = Floating("SortDescText", 500);
 
                 Text sinkText = Ui.Text("SinkText", null, "", 0, 0, 200, 60);
                 SinkEffect sink = sinkText.gameObject.AddComponent<SinkEffect>();
                 sink._text = sinkText;
-                Scenes.SetField(prefabs, "sinkText", sink);
+                prefabs.sinkText = sink;
 
                 WrongHint wrong = Ui.Node("WrongHint", null, 0, 0, 200, 120).AddComponent<WrongHint>();
                 wrong.wrongImage = Ui.Image("WrongImage", wrong.transform, "wrong", 0, 0, 80, 80, false);
                 wrong.hintText = Ui.Text("HintText", wrong.transform, "", 0, 50, 200, 50);
-                Scenes.SetField(prefabs, "wrongHint", wrong);
+                prefabs.wrongHint = wrong;
 
                 GoldBonusHint bonus = Ui.Node("GoldBonusHint", null, 0, 0, 160, 60).AddComponent<GoldBonusHint>();
                 bonus.goldImage = Ui.Image("GoldImage", bonus.transform, "gold", -40, 0, 40, 40, false);
                 bonus.amountText = Ui.Text("AmountText", bonus.transform, "", 30, 0, 100, 50);
-                Scenes.SetField(prefabs, "goldBonusHint", bonus);
+                prefabs.goldBonusHint = bonus;
 
                 ClockWarning warning = Ui.Node("ClockWarning", null, 0, 0, 300, 60).AddComponent<ClockWarning>();
                 warning.msgText = Ui.Text("MsgText", warning.transform, "", 0, 0, 300, 60);
-                Scenes.SetField(prefabs, "clockWarning", warning);
+                prefabs.clockWarning = warning;
 
                 AddTimeEffect addTime = Ui.Node("AddTimeEffect", null, 0, 0, 300, 80).AddComponent<AddTimeEffect>();
                 addTime.hintText = Ui.Text("HintText", addTime.transform, "", 0, 0, 300, 80);
                 addTime.color = new Color(1, 0.9f, 0.3f);
-                Scenes.SetField(prefabs, "addTimeEffect", addTime);
+                prefabs.addTimeEffect = addTime;
 
                 Canvas effectCanvas = Ui.Canvas("SkillStartEffect", RenderMode.ScreenSpaceCamera, 50);
                 SkillStartEffect skillStart = effectCanvas.gameObject.AddComponent<SkillStartEffect>();
@@ -178,7 +178,7 @@ namespace Player
                 visionEffect.anm = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0));
                 skillStart.icon = Ui.Image("Icon", effectCanvas.transform, "icon", 0, 0, 100, 100, false);
                 skillStart.skillNameText = Ui.Text("SkillNameText", effectCanvas.transform, "", 0, 110, 400, 80);
-                Scenes.SetField(prefabs, "skillStartEffect", skillStart);
+                prefabs.skillStartEffect = skillStart;
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -42,14 +41,6 @@ namespace Player
             star.imageGray = Ui.Image("Gray", star.transform, "star_gray", 0, 0, size, size, false);
             star.imageH = Ui.Image("Lit", star.transform, "star", 0, 0, size, size, false);
             return star;
-        }
-
-        // For a component whose class the game keeps internal (Prefabs).
-        internal static void SetField(object target, string name, object value)
-        {
-            FieldInfo f = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f == null) throw new MissingFieldException(target.GetType().Name, name);
-            f.SetValue(target, value);
         }
     }
 }

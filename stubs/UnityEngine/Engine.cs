@@ -25,6 +25,7 @@ namespace UnityEngine
         private static readonly List<Invocation> s_Invokes = new List<Invocation>();
         private static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<string, MethodInfo[]> s_Methods = new Dictionary<string, MethodInfo[]>();
+        private static readonly List<UI.GridLayoutGroup> s_DirtyLayouts = new List<UI.GridLayoutGroup>();
         private static string s_SceneToLoad;
         internal static int prefabDepth;
         private static int s_SuspendAwake;
@@ -112,8 +113,32 @@ namespace UnityEngine
                 s_PendingDestroys.Remove(d);
                 DestroyNow(d.Key);
             }
+            Render();
             if (s_SceneToLoad != null) LoadScene(s_SceneToLoad);
             Input.EndFrame();
+        }
+
+        // Before drawing, as Unity does: root canvases are fitted to the screen, and the layout groups whose
+        // children changed lay them out, unless they were destroyed this frame.
+        private static void Render()
+        {
+            foreach (GameObject root in s_Roots.ToArray())
+            {
+                foreach (Canvas canvas in root.GetComponentsInChildren<Canvas>(true))
+                {
+                    if (canvas.isRootCanvas) canvas.FitToScreen();
+                }
+            }
+            foreach (UI.GridLayoutGroup grid in s_DirtyLayouts.ToArray())
+            {
+                if (grid != null) grid.Layout();
+            }
+            s_DirtyLayouts.Clear();
+        }
+
+        internal static void MarkLayout(UI.GridLayoutGroup grid)
+        {
+            if (!s_DirtyLayouts.Contains(grid)) s_DirtyLayouts.Add(grid);
         }
 
         public static void Run(float seconds)
@@ -168,6 +193,7 @@ namespace UnityEngine
             s_Roots.Clear();
             s_PendingDestroys.Clear();
             s_Invokes.Clear();
+            s_DirtyLayouts.Clear();
             s_SceneToLoad = null;
             sceneName = null;
             quitRequested = false;

@@ -73,7 +73,7 @@ namespace UnityEngine
         {
             if (destroyed) return;
             UI.GridLayoutGroup grid = gameObject.GetComponent<UI.GridLayoutGroup>();
-            if (grid != null) grid.Layout();
+            if (grid != null) Engine.MarkLayout(grid);
         }
 
         public int GetSiblingIndex()

@@ -68,7 +68,8 @@ namespace UnityEngine.UI
         public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
     }
 
-    // Lays its active children out in rows from the top, centred, whenever a child is added or removed.
+    // Lays its active children out in rows from the top, centred, before the frame is drawn whenever a child
+    // was added or removed.
     public class GridLayoutGroup : MonoBehaviour
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
