@@ -8,13 +8,7 @@ namespace DG.Tweening
     public delegate void TweenCallback();
 
     // Unset (the default of an Ease field) means the default ease, OutQuad.
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
-    }
+    public enum Ease { Unset, Linear, InQuad, OutQuad, OutBounce }
 
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
@@ -51,59 +45,14 @@ namespace DG.Tweening
 
         internal static float Evaluate(Ease ease, float t)
         {
-            const float c1 = 1.70158f, c2 = c1 * 1.525f, c3 = c1 + 1, c4 = 2 * MathF.PI / 3, c5 = 2 * MathF.PI / 4.5f;
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - MathF.Cos(t * MathF.PI / 2);
-                case Ease.OutSine: return MathF.Sin(t * MathF.PI / 2);
-                case Ease.InOutSine: return -(MathF.Cos(MathF.PI * t) - 1) / 2;
-                case Ease.InQuad: return In(t, 2);
-                case Ease.InOutQuad: return InOut(t, 2);
-                case Ease.InCubic: return In(t, 3);
-                case Ease.OutCubic: return Out(t, 3);
-                case Ease.InOutCubic: return InOut(t, 3);
-                case Ease.InQuart: return In(t, 4);
-                case Ease.OutQuart: return Out(t, 4);
-                case Ease.InOutQuart: return InOut(t, 4);
-                case Ease.InQuint: return In(t, 5);
-                case Ease.OutQuint: return Out(t, 5);
-                case Ease.InOutQuint: return InOut(t, 5);
-                case Ease.InExpo: return t <= 0 ? 0 : MathF.Pow(2, 10 * t - 10);
-                case Ease.OutExpo: return t >= 1 ? 1 : 1 - MathF.Pow(2, -10 * t);
-                case Ease.InOutExpo:
-                    if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
-                    return t < 0.5f ? MathF.Pow(2, 20 * t - 10) / 2 : (2 - MathF.Pow(2, -20 * t + 10)) / 2;
-                case Ease.InCirc: return 1 - MathF.Sqrt(Math.Max(0, 1 - t * t));
-                case Ease.OutCirc: return MathF.Sqrt(Math.Max(0, 1 - (t - 1) * (t - 1)));
-                case Ease.InOutCirc:
-                    return t < 0.5f ? (1 - MathF.Sqrt(Math.Max(0, 1 - 4 * t * t))) / 2
-                                    : (MathF.Sqrt(Math.Max(0, 1 - (2 - 2 * t) * (2 - 2 * t))) + 1) / 2;
-                case Ease.InElastic:
-                    if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
-                    return -MathF.Pow(2, 10 * t - 10) * MathF.Sin((10 * t - 10.75f) * c4);
-                case Ease.OutElastic:
-                    if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
-                    return MathF.Pow(2, -10 * t) * MathF.Sin((10 * t - 0.75f) * c4) + 1;
-                case Ease.InOutElastic:
-                    if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
-                    return t < 0.5f ? -(MathF.Pow(2, 20 * t - 10) * MathF.Sin((20 * t - 11.125f) * c5)) / 2
-                                    : MathF.Pow(2, -20 * t + 10) * MathF.Sin((20 * t - 11.125f) * c5) / 2 + 1;
-                case Ease.InBack: return c3 * t * t * t - c1 * t * t;
-                case Ease.OutBack: return 1 + c3 * (t - 1) * (t - 1) * (t - 1) + c1 * (t - 1) * (t - 1);
-                case Ease.InOutBack:
-                    return t < 0.5f ? (2 * t) * (2 * t) * ((c2 + 1) * 2 * t - c2) / 2
-                                    : ((2 * t - 2) * (2 * t - 2) * ((c2 + 1) * (t * 2 - 2) + c2) + 2) / 2;
-                case Ease.InBounce: return 1 - OutBounce(1 - t);
+                case Ease.InQuad: return t * t;
                 case Ease.OutBounce: return OutBounce(t);
-                case Ease.InOutBounce: return t < 0.5f ? (1 - OutBounce(1 - 2 * t)) / 2 : (1 + OutBounce(2 * t - 1)) / 2;
-                default: return Out(t, 2); // OutQuad and Unset
+                default: return 1 - (1 - t) * (1 - t); // OutQuad and Unset
             }
         }
-
-        static float In(float t, int n) { return MathF.Pow(t, n); }
-        static float Out(float t, int n) { return 1 - MathF.Pow(1 - t, n); }
-        static float InOut(float t, int n) { return t < 0.5f ? MathF.Pow(2, n - 1) * MathF.Pow(t, n) : 1 - MathF.Pow(2 - 2 * t, n) / 2; }
 
         static float OutBounce(float t)
         {
