@@ -7,7 +7,6 @@ using UnityEngine;
 public class CurrencyController : MonoBehaviour
 {
     public static Action onBalanceChanged;
-    public static Action<int> onBallanceIncreased;  // 通知增加了多少钱
 
     public static int GetBalance()
     {
@@ -15,13 +14,12 @@ public class CurrencyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Both events fire after the new balance is stored.
+    /// The event fires after the new balance is stored.
     /// </summary>
     public static void CreditBalance(int value)
     {
         DataManager.GetInstance().GetData().IncreaseGold(value);
         if (onBalanceChanged != null) onBalanceChanged();
-        if (onBallanceIncreased != null) onBallanceIncreased(value);
     }
 
     /// <summary>

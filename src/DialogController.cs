@@ -29,14 +29,7 @@ public class DialogController : MonoBehaviour
 
     public BaseDialog ShowDialog(DialogType type, DialogShow show)
     {
-        int index = (int)type;
-        if (dialogs == null || index >= dialogs.Length || dialogs[index] == null)
-        {
-            Debug.LogError("DialogController-ShowDialog(): 本场景没有弹窗 " + type.ToString());
-            return null;
-        }
-
-        BaseDialog dialog = Instantiate(dialogs[index], dialogParent);
+        BaseDialog dialog = Instantiate(dialogs[(int)type], dialogParent);
         dialog.transform.localScale = Vector3.one;
         // 新弹窗显示在所有已打开弹窗之上
         dialog.transform.SetAsLastSibling();
@@ -55,20 +48,9 @@ public class DialogController : MonoBehaviour
     /// </summary>
     public CommonDialog ShowYesNoDialog(string title, string msg, System.Action onYes, System.Action onNo, DialogShow show)
     {
-        CommonDialog dialog = ShowDialog(DialogType.YesNo, show) as CommonDialog;
-        if (dialog == null)
-        {
-            return null;
-        }
-
-        if (dialog.title != null)
-        {
-            dialog.title.GetComponent<Text>().text = title;
-        }
-        if (dialog.message != null)
-        {
-            dialog.message.GetComponent<Text>().text = msg;
-        }
+        CommonDialog dialog = (CommonDialog)ShowDialog(DialogType.YesNo, show);
+        dialog.title.GetComponent<Text>().text = title;
+        dialog.message.GetComponent<Text>().text = msg;
         dialog.onYesClick = onYes;
         dialog.onNoClick = onNo;
 

@@ -44,7 +44,7 @@ public class Music : MonoBehaviour
         {
             PlayLoop();
         }
-        else if (source != null)
+        else
         {
             source.Stop();
         }
@@ -52,7 +52,7 @@ public class Music : MonoBehaviour
 
     private void PlayLoop()
     {
-        if (source == null || source.isPlaying)
+        if (source.isPlaying)
         {
             return;
         }

@@ -43,12 +43,12 @@ public class Sound : MonoBehaviour
 
     public void PlayButton(Button type)
     {
-        PlayOneShot(GetClip(buttonClips, (int)type), 1f);
+        PlayOneShot(buttonClips[(int)type], 1f);
     }
 
     public void Play(Others type, float volume)
     {
-        PlayOneShot(GetClip(otherClips, (int)type), volume);
+        PlayOneShot(otherClips[(int)type], volume);
     }
 
     /// <summary>
@@ -56,16 +56,11 @@ public class Sound : MonoBehaviour
     /// </summary>
     public void PlayLooping(Others type, float volume)
     {
-        if (!IsEnabled() || loopSource == null)
+        if (!IsEnabled())
         {
             return;
         }
-        AudioClip clip = GetClip(otherClips, (int)type);
-        if (clip == null)
-        {
-            return;
-        }
-        loopSource.clip = clip;
+        loopSource.clip = otherClips[(int)type];
         loopSource.loop = true;
         loopSource.volume = volume;
         loopSource.Play();
@@ -73,10 +68,7 @@ public class Sound : MonoBehaviour
 
     public void StopLooping()
     {
-        if (loopSource != null)
-        {
-            loopSource.Stop();
-        }
+        loopSource.Stop();
     }
 
     public bool IsEnabled()
@@ -96,19 +88,10 @@ public class Sound : MonoBehaviour
 
     private void PlayOneShot(AudioClip clip, float volume)
     {
-        if (!IsEnabled() || effectSource == null || clip == null)
+        if (!IsEnabled())
         {
             return;
         }
         effectSource.PlayOneShot(clip, volume);
-    }
-
-    private static AudioClip GetClip(AudioClip[] clips, int index)
-    {
-        if (clips == null || index < 0 || index >= clips.Length)
-        {
-            return null;
-        }
-        return clips[index];
     }
 }
