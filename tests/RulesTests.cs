@@ -454,7 +454,12 @@ namespace RulesTests
             using (Engine.BuildPrefab())
             {
                 prefabs[(int)DialogType.Pause] = new GameObject("Pause", typeof(RectTransform)).AddComponent<PauseDialog>();
-                prefabs[(int)DialogType.YesNo] = new GameObject("YesNo", typeof(RectTransform)).AddComponent<CommonDialog>();
+                CommonDialog yesNo = new GameObject("YesNo", typeof(RectTransform)).AddComponent<CommonDialog>();
+                yesNo.title = Make.Text("title").gameObject;
+                yesNo.message = Make.Text("message").gameObject;
+                yesNo.title.transform.SetParent(yesNo.transform);
+                yesNo.message.transform.SetParent(yesNo.transform);
+                prefabs[(int)DialogType.YesNo] = yesNo;
             }
             DialogController dc = new GameObject("dc").AddComponent<DialogController>();
             dc.dialogParent = new GameObject("canvas", typeof(RectTransform)).transform;
