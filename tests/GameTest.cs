@@ -23,7 +23,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("rubbish-test").FullName);
-        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetData();
         GameState.curLevel = 0;
         GameState.curMode = GameMode.QUEST;
         GameState.lastPopupAdShowTime = 0;
@@ -45,6 +45,23 @@ public abstract class GameTest : IDisposable
     private void OnLog(string message, string stack, LogType type) { logs.Add(message); }
 
     protected static GameData Data { get { return DataManager.GetInstance().GetData(); } }
+
+    protected static GameController Game { get { return Find<GameController>(); } }
+
+    // The next Data read loads the saves from disk, as a new run would.
+    protected static void ForgetData()
+    {
+        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    // Every once-per-install guide marked as seen.
+    protected static void NoGuides()
+    {
+        foreach (string key in new[] { MyPrefs.PREFS_GUIDE_QUEST_MODE, MyPrefs.PREFS_GUIDE_SORT_MODE, MyPrefs.PREFS_GUIDE_TRASH_INFO, MyPrefs.PREFS_GUIDE_USE_ITEM })
+        {
+            MyPrefs.SetBool(key, true);
+        }
+    }
 
     protected void Boot(string scene) { Host.Boot(scene); }
 

@@ -10,7 +10,6 @@ public abstract class LevelJobGame : GameTest
     // too (1 in 64); a fixed seed keeps a wrong answer on the board. Targets are still read from the items.
     protected LevelJobGame() { UnityEngine.Random.InitState(7); }
 
-    protected static GameController Game { get { return Find<GameController>(); } }
     protected static Clock Clock { get { return Find<Clock>(); } }
     protected static int Left { get { return Clock.GetRemainingTime(); } }
     protected static string ClockText { get { return string.Join(" ", Clock.timeTexts.Select(t => t.text)); } }
@@ -35,11 +34,6 @@ public abstract class LevelJobGame : GameTest
         NoGuides();
         StartLevel(mode, storedLevel);
         Assert.True(WaitFor(() => InputOpen, 5), "the level never opened to taps");
-    }
-
-    protected static void NoGuides()
-    {
-        foreach (string guide in new[] { "guide_quest_mode", "guide_sort_mode", "guide_trash_info", "guide_use_item" }) MyPrefs.SetBool(guide, true);
     }
 
     // Waits from a tap of 任务模式 / 分类模式 (or a restart of `old`) until the new level opens to taps.

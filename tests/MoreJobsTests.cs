@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Sister.Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,17 +8,11 @@ using Xunit;
 // J18–J24 played through the start's scenes. Shared helpers for the MoreJob* classes.
 public abstract class MoreJobTest : GameTest
 {
-    protected static void NoGuides()
-    {
-        foreach (string key in new[] { MyPrefs.PREFS_GUIDE_QUEST_MODE, MyPrefs.PREFS_GUIDE_SORT_MODE, MyPrefs.PREFS_GUIDE_TRASH_INFO, MyPrefs.PREFS_GUIDE_USE_ITEM })
-            MyPrefs.SetBool(key, true);
-    }
-
     // A new run of the game on the same install: empty engine, a DataManager read from the same folder.
     protected static void Restart()
     {
         Engine.Reset();
-        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ForgetData();
         GameState.curLevel = 0;
         GameOverDialog.isFromTitle = false;
     }
@@ -32,7 +25,6 @@ public abstract class MoreJobTest : GameTest
         Engine.Step();
     }
 
-    protected static GameController Game { get { return Find<GameController>(); } }
 
     protected static RubbishItem[] Items() { return FindAll<RubbishItem>().Where(i => !i.IsSorted()).ToArray(); }
 

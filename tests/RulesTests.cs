@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Sister.Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,11 +37,6 @@ namespace RulesTests
             rt.sizeDelta = new Vector2(100, 100);
             rt.position = new Vector3(x, y, 0);
             return rt;
-        }
-
-        public static void ForgetDataManager()
-        {
-            typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
 
@@ -188,7 +182,7 @@ namespace RulesTests
                 Assert.DoesNotContain("gold", text);
                 Assert.False(text.TrimStart().StartsWith("{"));
             }
-            Make.ForgetDataManager();
+            ForgetData();
             Assert.Equal(20, Data.gold);
         }
 
@@ -197,11 +191,11 @@ namespace RulesTests
         {
             SaveTwice();
             File.WriteAllText(Slot(1), "broken");
-            Make.ForgetDataManager();
+            ForgetData();
             Assert.Equal(10, Data.gold);
             File.Delete(Slot(1));
             File.Delete(Slot(2));
-            Make.ForgetDataManager();
+            ForgetData();
             Assert.Equal(0, Data.gold);
             string made = new[] { Slot(1), Slot(2) }.Single(File.Exists);
             Assert.Equal(0, DataManager.GetInstance().DoRead(made).gold);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -16,10 +15,6 @@ public abstract class TitleJobBase : GameTest
     // Inactive ones too.
     protected static GameObject Named(string name) =>
         Engine.roots.SelectMany(r => r.GetComponentsInChildren<Transform>(true)).First(t => t.name == name).gameObject;
-
-    // The next Data read loads the saves from disk, as a new run would.
-    protected static void ForgetData() =>
-        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
     protected static string ModeButton(GameMode mode) => mode == GameMode.QUEST ? "任务模式" : "分类模式";
 }
