@@ -14,7 +14,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
     }
 
     public class Sprite : Object
@@ -67,11 +66,9 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; private set; }
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
+            return new AudioClip { name = name };
         }
     }
 
@@ -83,7 +80,6 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1f;
         public bool mute;
-        public bool playOnAwake;
 
         public bool isPlaying { get; private set; }
 
@@ -179,11 +175,6 @@ namespace UnityEngine
         public Vector3 WorldToScreen(Vector3 world)
         {
             return m_RenderMode == RenderMode.ScreenSpaceOverlay ? world : Camera.main.WorldToScreenPoint(world);
-        }
-
-        public Vector3 ScreenToWorld(Vector3 screen)
-        {
-            return m_RenderMode == RenderMode.ScreenSpaceOverlay ? screen : Camera.main.ScreenToWorldPoint(screen);
         }
     }
 

@@ -320,16 +320,6 @@ namespace UnityEngine
             s_Invokes.Add(new Invocation { target = target, method = method, time = Time.time + delay });
         }
 
-        internal static void CancelInvokes(MonoBehaviour target, string method)
-        {
-            s_Invokes.RemoveAll(i => ReferenceEquals(i.target, target) && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_Invokes.Any(i => ReferenceEquals(i.target, target) && i.method == method);
-        }
-
         // ---- destroying ----
 
         internal static void ScheduleDestroy(Object obj, float delay)
@@ -428,7 +418,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name, src.transform is RectTransform, false);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.transform.CopyFrom(src.transform);
             map[src] = go;

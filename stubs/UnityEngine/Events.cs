@@ -21,8 +21,6 @@ namespace UnityEngine.Events
             m_Persistent.Add(new KeyValuePair<Object, string>(target, methodName));
         }
 
-        public int GetPersistentEventCount() { return m_Persistent.Count; }
-
         protected void InvokePersistent(object[] args)
         {
             foreach (KeyValuePair<Object, string> call in m_Persistent.ToArray())
@@ -48,7 +46,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
         public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
 
         public void Invoke()
         {
@@ -65,7 +62,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-        public void RemoveAllListeners() { m_Calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {
@@ -79,7 +75,7 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, BeginDrag, EndDrag }
+    public enum EventTriggerType { PointerDown, PointerUp, PointerClick }
 
     public class BaseEventData { }
 
@@ -116,16 +112,9 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         // Takes effect at the end of the frame.
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
-
-        public static Scene GetActiveScene() { return new Scene { name = Engine.sceneName }; }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool template;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -64,8 +63,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             if (!was && activeInHierarchy) Engine.AwakeTree(this);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -118,7 +115,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
+        private T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             foreach (Component c in components)
@@ -165,7 +162,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             object[] args = value == null ? new object[0] : new object[] { value };
@@ -173,18 +170,14 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour && !c.destroyed && Engine.Call(c, methodName, args)) received = true;
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         public static GameObject Find(string name) { return Engine.Find(name); }
 
         public static GameObject FindGameObjectWithTag(string tag) { return Engine.FindWithTag(tag); }
-
-        public static GameObject FindWithTag(string tag) { return Engine.FindWithTag(tag); }
     }
 }

@@ -3,18 +3,12 @@ using System;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Object
     {
         private string m_Name;
         internal bool destroyed;
-        private static int s_NextId = 1;
-        private readonly int m_Id = s_NextId++;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-
-        public int GetInstanceID() { return m_Id; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 

@@ -11,23 +11,17 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float unscaledTime { get { return time; } }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static int frameCount { get; private set; }
-        public static float timeScale = 1f;
 
         internal static void Advance(float step)
         {
             deltaTime = step;
             time += step;
-            frameCount++;
         }
 
         internal static void Reset()
         {
             deltaTime = 0;
             time = 0;
-            frameCount = 0;
         }
     }
 
@@ -37,7 +31,7 @@ namespace UnityEngine
         public static int height = 1280;
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, A, Mouse0 }
+    public enum KeyCode { None, Escape }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -126,7 +120,7 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log }
 
     public static class Application
     {
@@ -166,8 +160,6 @@ namespace UnityEngine
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Write("Warning: ", message, LogType.Warning); }
         public static void LogError(object message) { Write("Error: ", message, LogType.Error); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogException(Exception e) { Write("Exception: ", e, LogType.Exception); }
 
         private static void Write(string prefix, object message, LogType type)
         {
@@ -206,10 +198,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values().ContainsKey(key); }
 
-        public static void DeleteKey(string key) { if (Values().Remove(key)) Save(); }
-
-        public static void DeleteAll() { Values().Clear(); Save(); }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             string v;
@@ -219,21 +207,5 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v;
-            float f;
-            return Values().TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            string v;
-            return Values().TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static void SetString(string key, string value) { Set(key, value); }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
@@ -33,8 +32,6 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-
-        public bool IsInteractable() { return interactable; }
     }
 
     public class Button : Selectable
@@ -64,8 +61,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-
-        public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
     }
 
     // Lays its active children out in rows from the top, centred, before the frame is drawn whenever a child
