@@ -7,16 +7,14 @@ using UnityEngine;
 // seconds elapsed every frame. A timer whose owner was destroyed never fires and is dropped.
 public class Timer
 {
-    public float duration { get; private set; }
-    public bool isLooped { get; private set; }
-    public bool isDone { get { return completed || cancelled; } }
-
+    readonly float duration;
+    readonly bool isLooped;
     readonly Action onComplete;
     readonly Action<float> onUpdate;
     readonly bool useRealTime, hasOwner;
     readonly MonoBehaviour owner;
     float elapsed;
-    bool completed, cancelled;
+    bool done;
 
     Timer(float duration, Action onComplete, Action<float> onUpdate, bool isLooped, bool useRealTime, MonoBehaviour owner)
     {
@@ -43,19 +41,16 @@ public class Timer
         return Register(delay, action, null, false, false, owner);
     }
 
-    public void Cancel() { cancelled = true; }
-
     // One frame; false once the timer is finished and can be dropped.
     internal bool Tick()
     {
-        if (isDone) return false;
-        if (hasOwner && owner == null) { cancelled = true; return false; }
+        if (done || (hasOwner && owner == null)) return false;
         elapsed += useRealTime ? Time.unscaledDeltaTime : Time.deltaTime;
         if (onUpdate != null) onUpdate(elapsed);
-        if (isDone || elapsed < duration) return !isDone;
-        if (isLooped) elapsed -= duration; else completed = true;
+        if (elapsed < duration) return true;
+        if (isLooped) elapsed -= duration; else done = true;
         if (onComplete != null) onComplete();
-        return !isDone;
+        return !done;
     }
 }
 
