@@ -63,11 +63,12 @@ namespace Player
             touchHint.hintText = Ui.Text("HintText", touchHint.transform, "", 0, 0, 400, 50);
             gc.touchHint = touchHint;
 
-            // The rubbish area, with one template item that CreateLevel removes.
+            // The rubbish area, with one template item that CreateLevel removes. Its grid of 6 columns and
+            // 5 rows holds the largest level's 30 items.
             GameObject area = Ui.Node("RubbishContainer", root, 0, 60, 660, 560);
             GridLayoutGroup grid = area.AddComponent<GridLayoutGroup>();
-            grid.cellSize = new Vector2(120, 120);
-            grid.spacing = new Vector2(10, 10);
+            grid.cellSize = new Vector2(100, 100);
+            grid.spacing = new Vector2(8, 8);
             RubbishContainer container = area.AddComponent<RubbishContainer>();
             container.canvasGroup = area.AddComponent<CanvasGroup>();
             container._canvas = canvas;
