@@ -94,6 +94,11 @@ public class GameController : BaseController
     }
 
     private void InitData() {
+        // A level of 0 means "continue": the next level after the last one saved for this mode.
+        // Example: saved level 7 gives level 8. It is set first, so the quest below is that level's.
+        if (GameState.curLevel == 0) {
+            GameState.curLevel = DataManager.GetInstance().GetData().GetLevel(GameState.curMode) + 1;
+        }
         // The memo is read here as well as in Start, so _levelQuest is set before Start uses
         // _levelQuest.time or the quest text.
         LevelMemo levelMemo = DataManager.GetInstance().GetData().GetLevelMemo(GameState.curMode);
@@ -101,11 +106,6 @@ public class GameController : BaseController
             _levelQuest = levelMemo.levelQuest;
         } else {
             _levelQuest = GameDataHelper.GetLevelQuest(GameState.curMode, GameState.curLevel);
-        }
-        // A level of 0 means "continue": the next level after the last one saved for this mode.
-        // Example: saved level 7 gives level 8.
-        if (GameState.curLevel == 0) {
-            GameState.curLevel = DataManager.GetInstance().GetData().GetLevel(GameState.curMode) + 1;
         }
         levelText.text = Util.GetLevelText(GameState.curLevel);
         Debug.Log("level = " + GameState.curLevel + ", type = " + GameState.curMode.ToString());

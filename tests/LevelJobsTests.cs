@@ -163,6 +163,20 @@ public class LevelJobQuestTests : LevelJobGame
         Assert.Equal(3, Data.GetLevel(GameMode.QUEST));
         NoErrors();
     }
+
+    // GameScene started as the first scene has level 0: it continues after the stored level, with that level's quest.
+    [Fact]
+    public void LevelZeroPlaysTheLevelAfterTheStoredOne()
+    {
+        NoGuides();
+        Data.SetLevel(GameMode.QUEST, 2);
+        Boot("GameScene");
+        Assert.True(WaitFor(() => InputOpen, 8));
+        Assert.Equal("3", Game.levelText.text);
+        Assert.Equal("0 5 5", ClockText);
+        Assert.Equal("湿垃圾", Game.questText.text);
+        Assert.Equal(10, Items.Length);
+    }
 }
 
 // J11: sort mode.
