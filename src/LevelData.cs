@@ -170,7 +170,7 @@ public class LevelData : MonoBehaviour
         // 确保起始下标在列表范围内
         start = Mathf.Min(Mathf.Max(0, start), datas.Count - 1);
         // 确保掉落的垃圾列表不会超过数量外
-        offset = Mathf.Min(offset, datas.Count - start);
+        offset = Mathf.Min(offset, datas.Count - 1);
         
         // offset + 1 修正为Min取得的最大的
         return datas[Random.Range(start, offset + 1)];

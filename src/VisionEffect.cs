@@ -12,10 +12,13 @@ public class VisionEffect : MonoBehaviour {
     public float Mul = 1f;
     public float Speed = 1f;
 
+    private float fadeStartTime;
+
     void Start () {
         // After liveTime the alpha starts following the curve; the object stays alive until the
         // curve reaches zero or below.
         Timer.Schedule(this, liveTime, () => {
+            fadeStartTime = Time.time;
             show = false;
         });
     }
@@ -29,9 +32,8 @@ public class VisionEffect : MonoBehaviour {
 
         if (!show)
         {
-            // The curve is sampled at absolute game time, not time since the fade started, so the
-            // curve must account for when the fade begins.
-            fx._Alpha = anm.Evaluate(Time.time * Speed) * Mul;
+            // The curve is sampled at the time since the fade started.
+            fx._Alpha = anm.Evaluate((Time.time - fadeStartTime) * Speed) * Mul;
 
             Debug.Log("Time.time: " + Time.time + ", fx._Alpha: " + fx._Alpha);
 

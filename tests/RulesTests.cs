@@ -358,6 +358,25 @@ namespace RulesTests
                 if (type == RubbishType.UNKNOWN) Assert.Contains(picked, concrete);
                 else Assert.Equal(type.ToString(), picked);
             }
+            if (type == RubbishType.UNKNOWN) return;
+            // A range's end index is inclusive whatever its start: the last item of the type is picked too.
+            int end = ld.GetDataCount(type) - 1;
+            Assert.Contains(ld.rubbishDef.dataArray.Last(d => d.Type == type.ToString()), ld.RandomDatas(type, 50, end - 1, end));
+        }
+
+        [Fact]
+        public void VisionFadesAlongItsCurveFromTheEndOfItsLife()
+        {
+            Engine.Run(3);
+            VisionEffect vision = new GameObject("vision").AddComponent<VisionEffect>();
+            vision.fx = vision.gameObject.AddComponent<_2dxFX_Waterfall>();
+            vision.anm = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0));
+            vision.liveTime = 0.5f;
+            Engine.Run(1);
+            Assert.False(vision == null);
+            Assert.InRange(vision.fx._Alpha, 0.3f, 0.7f);
+            Engine.Run(0.7f);
+            Assert.True(vision == null);
         }
 
         [Fact]
