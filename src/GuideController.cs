@@ -101,8 +101,11 @@ public class GuideController : MonoBehaviour
     public void FinishGuide()
     {
         isGuiding = false;
-        // Assumes a layer was already created by one of the Guide methods.
-        Destroy(guideLayer.gameObject);
+        // The layer may already be gone, closed through its own button.
+        if (guideLayer != null)
+        {
+            Destroy(guideLayer.gameObject);
+        }
         NotifyGuideClosed();
     }
 
@@ -147,6 +150,7 @@ public class GuideController : MonoBehaviour
 
     private void OnGuideLayerClosed()
     {
+        isGuiding = false;
         NotifyGuideClosed();
     }
 

@@ -22,6 +22,7 @@ public class GuideLayer : MonoBehaviour
     public Image arrowImage;
 
     private Tweener handTweener;
+    private Tweener arrowTweener;
 
     private GameObject _target;
     private Canvas _canvas;
@@ -102,7 +103,7 @@ public class GuideLayer : MonoBehaviour
     /// <param name="moveOffset">滑动距离</param>
     /// <param name="duration"></param>
     /// <param name="loop">循环</param>
-    public void SetupSwipeHand(Vector3 posOffset, Vector2 moveOffset, float duration = 1, int loop = -1)
+    public void SetupSwipeHand(Vector3 posOffset, Vector3 moveOffset, float duration = 1, int loop = -1)
     {
         // _target must first be set by ShowTargetHighlight, or this throws.
         hand.transform.position = _target.transform.position + posOffset;
@@ -115,7 +116,7 @@ public class GuideLayer : MonoBehaviour
 
         // DOMove takes an absolute world position, so moveOffset is used as the end point, not as
         // a distance.
-        handTweener = hand.transform.DOMove((Vector3) moveOffset, duration)
+        handTweener = hand.transform.DOMove(moveOffset, duration)
             .SetLoops(loop);
     }
 
@@ -186,12 +187,18 @@ public class GuideLayer : MonoBehaviour
         // 设置指示箭头
         RectTransform targetRectTransform = target.GetComponent<RectTransform>();
         RectTransform arrowRectTransform = arrowImage.GetComponent<RectTransform>();
+        // The previous bounce is killed first, so it neither stacks with the new one nor moves the
+        // arrow from its new place.
+        if (arrowTweener != null && arrowTweener.IsPlaying())
+        {
+            arrowTweener.Kill();
+        }
         // The 0.83 is a world-space offset above the target.
         float y = target.transform.position.y + 0.83f;
         arrowImage.transform.position = new Vector3(targetRectTransform.position.x, y, targetRectTransform.position.z);
 
         // 箭头一直在上下跳动 Ref: https://www.tweenmax.com/
-        arrowImage.transform.DOLocalMoveY(10, 0.3f)
+        arrowTweener = arrowImage.transform.DOLocalMoveY(10, 0.3f)
             .SetRelative(true)
             .SetLoops(-1, LoopType.Yoyo);
     }
@@ -225,5 +232,12 @@ public class GuideLayer : MonoBehaviour
 
     void Update()
     {
+    }
+
+    // The endless hand and arrow tweens go with the layer.
+    private void OnDestroy()
+    {
+        handTweener?.Kill();
+        arrowTweener?.Kill();
     }
 }
