@@ -64,8 +64,8 @@ public class ExplosionFlower : MonoBehaviour
     /// <returns></returns>
     private Vector3 RandomBlockPos(Rect rect, int zOrder)
     {
-        var randomX = Random.Range(rect.x, rect.width);
-        var randomY = Random.Range(rect.y, rect.height);
+        var randomX = Random.Range(rect.x, rect.x + rect.width);
+        var randomY = Random.Range(rect.y, rect.y + rect.height);
         return new Vector3(randomX, randomY, zOrder);
     }
 

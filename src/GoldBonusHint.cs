@@ -36,8 +36,7 @@ public class GoldBonusHint : MonoBehaviour {
     public void Fly2Target2(Vector3 target) {
 
         Sequence q = DOTween.Sequence();
-        // SetRelative is applied to the sequence rather than to the move tween.
-        q.Append(amountText.transform.DOMoveY(10, 0.5f)).SetRelative(true);
+        q.Append(amountText.transform.DOMoveY(10, 0.5f).SetRelative(true));
         q.AppendInterval(0.5f);
         q.Append(amountText.DOFade(0, 0.3f));
 

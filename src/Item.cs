@@ -54,8 +54,7 @@ public class Item : MonoBehaviour
             return;
         }
         // 道具使用一次
-        count --;
-        DataManager.GetInstance().GetData().SetItemCount(itemType, count);
+        ItemController.DebitBalance(itemType, 1);
  
         // 将道具生效发送到GameController
         Sister.Common.Util.FindGameController().SendMessage("OnItemUsed", this);

@@ -75,9 +75,8 @@ public class RubbishContainer : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             item = transform.GetChild(i).GetComponent<RubbishItem>();
-            // Returns the first child in sibling order whose type matches, whether or not it is
-            // sorted.
-            if (item._type == q.type)
+            // Returns the first unsorted child in sibling order whose type matches.
+            if (item != null && !item.IsSorted() && item._type == q.type)
                 return item;
         }
         return null;
@@ -145,6 +144,11 @@ public class RubbishContainer : MonoBehaviour
 
         // 获取垃圾卡牌列表（RubbishItem）
         List<RubbishItem> rubbishItems = GetAll();
+        // With nothing to fall, the fall is finished at once.
+        if (rubbishItems.Count == 0) {
+            onAllFinished?.Invoke();
+            return;
+        }
         // 洗牌算法逐个输出垃圾
         if (randomFallOrder) {
             // Shuffling changes only the order in which items start falling, not where they land.

@@ -26,12 +26,12 @@ public class TestController : BaseController
         base.Start();
 
         // 测试
-        float milliseconds = System.DateTime.Now.Millisecond;
+        System.DateTime startTime = System.DateTime.Now;
         rubbishTexts[0].text = string.Format("可回收垃圾条数: {0}", LevelData.instance.GetDataCount(RubbishType.RECYCLING));
         rubbishTexts[1].text = string.Format("干垃圾条数: {0}", LevelData.instance.GetDataCount(RubbishType.DRY));
         rubbishTexts[2].text = string.Format("湿垃圾条数: {0}", LevelData.instance.GetDataCount(RubbishType.WET));
         rubbishTexts[3].text = string.Format("有害垃圾条数: {0}", LevelData.instance.GetDataCount(RubbishType.INJURANT));
-        Debug.Log("耗时： " + (System.DateTime.Now.Millisecond - milliseconds));
+        Debug.Log("耗时： " + (System.DateTime.Now - startTime).TotalMilliseconds);
 
         TestTrail();
     }
