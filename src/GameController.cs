@@ -322,7 +322,7 @@ public class GameController : BaseController
                 Invoke("CheckQuestStatus", 1.0f);
                 if (GuideController.instance.IsGuiding()) {
                     GuideController.instance.FinishGuide();
-                    MyPrefs.SetBool("guide_quest_mode", true);
+                    MyPrefs.SetBool(MyPrefs.PREFS_GUIDE_QUEST_MODE, true);
                 }
             } else {
                 Sound.instance.Play(Sound.Others.WrongAnswer, 1.0f);
@@ -356,7 +356,7 @@ public class GameController : BaseController
                     rubbishContainer.ResetRubbishItemAction();
                     if (GuideController.instance.IsGuiding()) {
                         GuideController.instance.FinishGuide();
-                        MyPrefs.SetBool("guide_sort_mode", true);
+                        MyPrefs.SetBool(MyPrefs.PREFS_GUIDE_SORT_MODE, true);
                     }
                 } else {
                     Sound.instance.Play(Sound.Others.WrongAnswer, 1.0f);
@@ -389,7 +389,7 @@ public class GameController : BaseController
         }
         if (GuideController.instance.IsGuiding()) {
             GuideController.instance.FinishGuide();
-            MyPrefs.SetBool("guide_use_item", true);
+            MyPrefs.SetBool(MyPrefs.PREFS_GUIDE_USE_ITEM, true);
         }
         TalkingDataUtil.OnEventUseItem(item.itemType);
     }
@@ -427,7 +427,7 @@ public class GameController : BaseController
     }
 
     private void UseItemTime(Item item) {
-        _clock.AddTime(30);
+        _clock.AddTime(GameConst.ITEM_TIME_ADD);
     }
 
     public void OnTimeUp() {
@@ -518,9 +518,9 @@ public class GameController : BaseController
     private void MaybeShowInterstitialOrRewardVideo() {
         long passed = Util.Timestamp() - GameState.lastPopupAdShowTime;
         Debug.Log("MaybeShowInterstitialOrRewardVideo(), elapsedTime = " + passed);
-        // A stored time of 0 means no ad has shown yet. After that, popup ads are at least 120
-        // timestamp units apart.
-        if (GameState.lastPopupAdShowTime != 0 && passed < 120) {
+        // A stored time of 0 means no ad has shown yet. After that, popup ads are at least
+        // POPUP_AD_SHOW_INTERVAL seconds apart.
+        if (GameState.lastPopupAdShowTime != 0 && passed < GameConst.POPUP_AD_SHOW_INTERVAL) {
             Debug.Log("广告展示间隔未到，不展示广告, elapsedTime = " + passed);
             return;
         }
@@ -559,7 +559,7 @@ public class GameController : BaseController
     private void FindAnswerGoldBonus(Vector3 start) {
         // Each correct item pays 1 coin plus the FindItemGold skill value. Example: a skill value
         // of 2 pays 3.
-        int amount = 1 + SkillManager.instance.GetSkillValue(SkillType.FindItemGold);
+        int amount = GameConst.LEVEL_ONE_ANSWER_BONUS + SkillManager.instance.GetSkillValue(SkillType.FindItemGold);
         GoldBonusHint bh = Instantiate(Prefabs.instance.goldBonusHint);
         bh.transform.SetParent(_canvas.transform);
         bh.transform.localScale = Vector3.one;
@@ -698,14 +698,14 @@ public class GameController : BaseController
     }
 
     private void GuideQuestModeIfNeed() {
-        if (GameState.curLevel != 1 || MyPrefs.GetBool("guide_quest_mode", false)) {
+        if (GameState.curLevel != 1 || MyPrefs.GetBool(MyPrefs.PREFS_GUIDE_QUEST_MODE, false)) {
             return;
         }
         GuideController.instance.GuideTargetHighlight(rubbishContainer.GetNextAnswerItem(_levelQuest.GetCurQuest()).gameObject, "根据任务要求，点击对应分类的垃圾。");
     }
 
     private void GuideSortModeIfNeed() {
-        if (GameState.curLevel != 1 || MyPrefs.GetBool("guide_sort_mode", false)) {
+        if (GameState.curLevel != 1 || MyPrefs.GetBool(MyPrefs.PREFS_GUIDE_SORT_MODE, false)) {
             return;
         }
         RubbishItem ri = rubbishContainer.GetNextAnswerItem(_levelQuest.GetCurQuest());
@@ -713,14 +713,14 @@ public class GameController : BaseController
     }
 
     private void GuideTrashInfoIfNeed() {
-        if (GameState.curLevel != 2 || MyPrefs.GetBool("guide_trash_info", false)) {
+        if (GameState.curLevel != 2 || MyPrefs.GetBool(MyPrefs.PREFS_GUIDE_TRASH_INFO, false)) {
             return;
         }
         GuideController.instance.GuideTargetHighlight(trashCans[0].GetComponentInChildren<RectTransform>().gameObject, "点击垃圾桶查看垃圾分类说明。");
     }
 
     private void GuideUseItemIfNeed() {
-        if (GameState.curLevel != 3 || MyPrefs.GetBool("guide_use_item", false)) {
+        if (GameState.curLevel != 3 || MyPrefs.GetBool(MyPrefs.PREFS_GUIDE_USE_ITEM, false)) {
             return;
         }
         // The guide needs an EYE item to point at, so one is given if the player has none. The
@@ -729,7 +729,7 @@ public class GameController : BaseController
             ItemController.CreditBalance(ItemType.EYE, 1);
         }
         GuideController.instance.GuideTargetHighlight(_items[0].gameObject, "使用道具【放大镜】,自动找到下一个目标。");
-        MyPrefs.SetBool("guide_use_item", true);
+        MyPrefs.SetBool(MyPrefs.PREFS_GUIDE_USE_ITEM, true);
     }
 
     private LevelMemo GenerateLevelMemo() {

@@ -9,8 +9,8 @@ public class RewardVideoDialog : YeNoDialog
     {
         base.Start();
         title.GetComponent<Text>().text = "免费金币";
-        // The 50 here is display text only; this class grants no coins.
-        message.GetComponent<Text>().text = string.Format("看广告免费领取{0}金币奖励", 50);
+        // Display text only; AdController grants the coins.
+        message.GetComponent<Text>().text = string.Format("看广告免费领取{0}金币奖励", GameConst.REWARD_VIDEO_BONUS);
     }
 
     public override void OnYesClick()

@@ -20,7 +20,7 @@ public class TrashCan : MonoBehaviour
         {
             // The guide is finished and its flag saved before the dialog opens.
             GuideController.instance.FinishGuide();
-            MyPrefs.SetBool("guide_trash_info", true);
+            MyPrefs.SetBool(MyPrefs.PREFS_GUIDE_TRASH_INFO, true);
         }
         // Set before ShowDialog so that the dialog reads this can's type.
         GameState.curDialogRubbishType = _type;

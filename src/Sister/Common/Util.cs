@@ -104,7 +104,7 @@ namespace Sister.Common
         public static int GetWrongReduceTime()
         {
             var skillValue = SkillManager.instance.GetSkillValue(SkillType.TimeReduce);
-            return Mathf.Max(5 - skillValue, 1);
+            return Mathf.Max(GameConst.MISTAKE_REDUCE_TIME - skillValue, 1);
         }
 
         public static int GetLevelStarScore(int starMax, int levelTime, int remainingTime)
