@@ -175,7 +175,7 @@ public class GameController : BaseController
             RubbishItem rubbishItem = Instantiate(Prefabs.instance.rubbishItem);
             rubbishItem._id = rm.id;
             rubbishItem._name = data.Name;
-            rubbishItem._type = (RubbishType)Util.RubbishTypeByName(data.Type);
+            rubbishItem._type = Util.RubbishTypeByName(data.Type);
             rubbishItem._desc = data.Desc;
             rubbishItem._texture = data.Texture;
             rubbishItem.SetImageById();
@@ -197,7 +197,7 @@ public class GameController : BaseController
             RubbishItem rubbishItem = Instantiate(Prefabs.instance.rubbishItem);
             rubbishItem._id = data.Id;
             rubbishItem._name = data.Name;
-            rubbishItem._type = (RubbishType)Util.RubbishTypeByName(data.Type);
+            rubbishItem._type = Util.RubbishTypeByName(data.Type);
             rubbishItem._desc = data.Desc;
             rubbishItem._texture = data.Texture;
             rubbishItem.SetImageById();
@@ -221,11 +221,10 @@ public class GameController : BaseController
     /// stays blocked until the hint ends.
     /// </summary>
     private void ShowQuestHint() {
-        LevelQuest lq = _levelQuest;
-        lq.GetCurQuest().isStart = true;
+        _levelQuest.GetCurQuest().isStart = true;
         EnableInput(false);
         // 重启暂停倒计时
-        if (lq.GetFinishedCount() > 0) {
+        if (_levelQuest.GetFinishedCount() > 0) {
             _clock.PauseCountdown();
         }
         QuestHint h = Instantiate(Prefabs.instance.questHint);
@@ -236,7 +235,7 @@ public class GameController : BaseController
             h.hintText.text = "请分类所有垃圾";
         }
         else {
-            h.hintText.text = Util.GetQuestDesc(lq.GetCurQuest());
+            h.hintText.text = Util.GetQuestDesc(_levelQuest.GetCurQuest());
         }
         Sound.instance.Play(Sound.Others.QuestHint, 1.0f);
     }
@@ -471,14 +470,13 @@ public class GameController : BaseController
                 OnLevelClear();
             }
         } else {
-            LevelQuest lq = _levelQuest;
-            if (lq.IsFinished()) {
+            if (_levelQuest.IsFinished()) {
                 OnLevelClear();
             } else {
-                Quest curQuest = lq.GetCurQuest();
+                Quest curQuest = _levelQuest.GetCurQuest();
                 if (curQuest.IsFinished()) {
                     // goto next quest
-                    curQuest = lq.GotoNextQuest();
+                    curQuest = _levelQuest.GotoNextQuest();
                 }
                 // 如果任务未开始， 则开始任务
                 if (!curQuest.isStart) {
@@ -733,12 +731,11 @@ public class GameController : BaseController
     }
 
     private LevelMemo GenerateLevelMemo() {
-        LevelMemo levelMemo = new LevelMemo() {
+        return new LevelMemo() {
             timeRemaining = _clock.GetRemainingTime(),
             levelQuest = _levelQuest,
             rubbishes=rubbishContainer.GetMemo()
         };
-        return levelMemo;
     }
 
     private void RecordLevelMemo() {

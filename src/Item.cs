@@ -67,7 +67,7 @@ public class Item : MonoBehaviour
 
         // Invoke finds ResumeCd by name, so renaming that method leaves the item stuck in
         // cooldown. cdTime is in seconds.
-        Invoke("ResumeCd", (float)cdTime);
+        Invoke("ResumeCd", cdTime);
     }
 
     private void ResumeCd() {

@@ -48,8 +48,6 @@ public class SkillDialog : BaseDialog
 
         int balance = CurrencyController.GetBalance();
 
-        SkillDefData data = item.GetData();
-
         // 查看金币是否充足
         if (balance < item.GetPrice())
         {

@@ -26,8 +26,7 @@ public class TitleController : BaseController
 
         int questMaxLevel = DataManager.GetInstance().GetData().GetLevelHighest(GameMode.QUEST);
         int sortMaxLevel = DataManager.GetInstance().GetData().GetLevelHighest(GameMode.SORT);
-        string text = String.Format("任务模式：{0}关   分类模式：{1}关", questMaxLevel, sortMaxLevel);
-        scoreText.text = text;
+        scoreText.text = String.Format("任务模式：{0}关   分类模式：{1}关", questMaxLevel, sortMaxLevel);
 
         UpdateUI();
 
