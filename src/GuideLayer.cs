@@ -100,10 +100,10 @@ public class GuideLayer : MonoBehaviour
     /// 滑动手势
     /// </summary>
     /// <param name="posOffset">偏移（起始位置）</param>
-    /// <param name="moveOffset">滑动距离</param>
+    /// <param name="endPosition">滑动终点</param>
     /// <param name="duration"></param>
     /// <param name="loop">循环</param>
-    public void SetupSwipeHand(Vector3 posOffset, Vector3 moveOffset, float duration = 1, int loop = -1)
+    public void SetupSwipeHand(Vector3 posOffset, Vector3 endPosition, float duration = 1, int loop = -1)
     {
         // _target must first be set by ShowTargetHighlight, or this throws.
         hand.transform.position = _target.transform.position + posOffset;
@@ -114,9 +114,7 @@ public class GuideLayer : MonoBehaviour
             handTweener.Kill();
         }
 
-        // DOMove takes an absolute world position, so moveOffset is used as the end point, not as
-        // a distance.
-        handTweener = hand.transform.DOMove(moveOffset, duration)
+        handTweener = hand.transform.DOMove(endPosition, duration)
             .SetLoops(loop);
     }
 

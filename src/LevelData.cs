@@ -118,9 +118,9 @@ public class LevelData : MonoBehaviour
         return RandomDatas(type, 1, null, null)[0];
     }
 
-    // 指定范围内，随机返回一个垃圾数据 start和start + offset之间随机数据
-    public RubbishDefData RandomData(RubbishType type, int start, int offset) {
-        return RandomDatas(type, 1, start, offset)[0];
+    // 指定范围内，随机返回一个垃圾数据 start和end之间随机数据
+    public RubbishDefData RandomData(RubbishType type, int start, int end) {
+        return RandomDatas(type, 1, start, end)[0];
     }
 
     // 一次性返回多个垃圾数据
@@ -130,7 +130,7 @@ public class LevelData : MonoBehaviour
     }
 
     // 指定范围内，随机返回多个垃圾数据
-    public List<RubbishDefData> RandomDatas(RubbishType type, int count, int? start, int? offset) {
+    public List<RubbishDefData> RandomDatas(RubbishType type, int count, int? start, int? end) {
         if (type == RubbishType.UNKNOWN) {
             // One random type is chosen for the whole batch, not per item.
             type = Sister.Common.Util.RandomRubbishType();
@@ -139,9 +139,9 @@ public class LevelData : MonoBehaviour
         if (start == null) {
             start = 0;
         }
-        if (offset == null) {
+        if (end == null) {
             // The default end index covers the whole list.
-            offset = list.Count - 1;
+            end = list.Count - 1;
         }
 
         List<RubbishDefData> setDatasList = new List<RubbishDefData>();
@@ -150,7 +150,7 @@ public class LevelData : MonoBehaviour
         // an empty list.
         while (setDatasList.Count < count)
         {
-            rubbishData = RandomData(list, (int)start, (int)offset);
+            rubbishData = RandomData(list, (int)start, (int)end);
             setDatasList.Add(rubbishData);
         }
 
@@ -159,20 +159,20 @@ public class LevelData : MonoBehaviour
 
     /**
      * start：垃圾数据从第几个开始
-     * offset：结束的位置
+     * end：结束的位置
      * 垃圾数据按照start下标开始，offset为结束下标所有的垃圾数据
      *  1 2 3 4 5 6 7
      *            ↑
      * count = 7 start = 4
     */
-    private RubbishDefData RandomData(List<RubbishDefData> datas, int start, int offset)
+    private RubbishDefData RandomData(List<RubbishDefData> datas, int start, int end)
     {
         // 确保起始下标在列表范围内
         start = Mathf.Min(Mathf.Max(0, start), datas.Count - 1);
         // 确保掉落的垃圾列表不会超过数量外
-        offset = Mathf.Min(offset, datas.Count - 1);
+        end = Mathf.Min(end, datas.Count - 1);
         
-        // offset + 1 修正为Min取得的最大的
-        return datas[Random.Range(start, offset + 1)];
+        // end + 1 修正为Min取得的最大的
+        return datas[Random.Range(start, end + 1)];
     }
 }

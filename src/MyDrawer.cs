@@ -39,10 +39,10 @@ public class MyDrawer : MonoBehaviour
 
         DoFlip();
 		GameData gameData = DataManager.GetInstance().GetData();
-        // This local decides only whether the drawer appears at all. The isShow field keeps the
-        // open state. Deactivating here also stops Update.
-        bool isShow =  gameData.GetLevelHighest(GameMode.QUEST)>0 || gameData.GetLevelHighest(GameMode.SORT)>0;
-		gameObject.SetActive(isShow);
+        // The drawer appears only once either mode has a highest level. Deactivating here also
+        // stops Update.
+        bool hasHighestLevel =  gameData.GetLevelHighest(GameMode.QUEST)>0 || gameData.GetLevelHighest(GameMode.SORT)>0;
+		gameObject.SetActive(hasHighestLevel);
 	}
 
     // Update is called once per frame

@@ -24,15 +24,15 @@ public class Toast : MonoBehaviour
         int col = 1; //列
         if (cha > 15)
         {
-            col = cha / 10 + 1;
-            row = 10;
+            row = cha / 10 + 1;
+            col = 10;
         }
         else
         {
-            row = cha;
+            col = cha;
         }
         //根据内容确定Toast大小
-        image.rectTransform.sizeDelta = new Vector2(40 * row + 30, 50 * col + 10);
+        image.rectTransform.sizeDelta = new Vector2(40 * col + 30, 50 * row + 10);
 
         FadeOut(callback);
     }
