@@ -29,7 +29,7 @@ class GameDataHelper
         {
             string allText = Resources.Load<TextAsset>("data/TrashInfos").text;
             Debug.Log(allText);
-            string[] str = System.Text.RegularExpressions.Regex.Split(allText, "\r\n\r\n");
+            string[] str = Regex.Split(allText, "\r\n\r\n");
             Debug.Log("str条数: " + str.Length);
             sTrashInfos = str;
         }
@@ -226,8 +226,8 @@ class GameDataHelper
     {
         // types.Length determines how many quests are made, so counts must have at least that many
         // entries.
-        RubbishType[] types = Sister.Common.Util.RandomRubbishTypes(typeCount);
-        int[] counts = Sister.Common.Util.Random2Array(totalCount, typeCount);
+        RubbishType[] types = Util.RandomRubbishTypes(typeCount);
+        int[] counts = Util.Random2Array(totalCount, typeCount);
 
         List<Quest> questList = new List<Quest>();
 

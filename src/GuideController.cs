@@ -159,12 +159,12 @@ public class GuideController : MonoBehaviour
     {
         // The receiver is matched by method name, so renaming OnGuideShow or OnGuideClosed breaks
         // this without a compile error.
-        Sister.Common.Util.FindGameController().SendMessage("OnGuideShow");
+        Util.FindGameController().SendMessage("OnGuideShow");
     }
 
     // 通知引导已结束
     private void NotifyGuideClosed()
     {
-        Sister.Common.Util.FindGameController().SendMessage("OnGuideClosed");
+        Util.FindGameController().SendMessage("OnGuideClosed");
     }
 }
